@@ -1,5 +1,4 @@
-// Does the host's part that Unity and the scene would: builds the objects, runs frames and turns typed
-// lines into clicks and calls.
+// Does the host's part that Unity and the scene would: builds the objects, runs frames, reads commands.
 using System;
 using System.Globalization;
 using UnityEngine;

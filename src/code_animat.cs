@@ -23,8 +23,7 @@ public class code_animat : MonoBehaviour
 	public GUIStyle style_pose3;
 
 	/// <summary>
-	/// Static so code_loop reads and rewrites the same state; it starts as "Stand", which code_loop
-	/// skips.
+	/// Static so code_loop reads the same state; it starts as "Stand", which code_loop skips.
 	/// </summary>
 	void  Start (){
 		nowAni = "Stand";
@@ -62,7 +61,7 @@ public class code_animat : MonoBehaviour
 			idle();}
 		
 		if(GUI.Button(new Rect ((Screen.width-butSize_y-sizeX), (sizeY+(sizeY+butSize_x)*1), butSize_y, butSize_x),"",style_dance)){
-			// Each click starts a new coroutine, and earlier ones still pending keep running.
+			// Each click starts a new coroutine; a pending one stops if another button is clicked first.
 			StartCoroutine(dance());}
 
 		if(GUI.Button(new Rect ((Screen.width-butSize_y-sizeX), (sizeY+(sizeY+butSize_x)*2), butSize_y, butSize_x),"",style_pose1)){
@@ -101,6 +100,7 @@ public class code_animat : MonoBehaviour
 		objMiku.animation ["Stand"].speed = 1;
 		objMiku.animation.CrossFade ("Stand",0.5f);
 		yield return new WaitForSeconds(1);
+		if(nowAni!="Intro1") yield break;
 		objMiku.animation.CrossFade (nowAni,1);
 		objMiku.animation [nowAni].speed = 1;	
 		print(objMiku.animation.clip.name);	
@@ -113,6 +113,7 @@ public class code_animat : MonoBehaviour
 		objMiku.animation ["Stand"].speed = 1;
 		objMiku.animation.CrossFade ("Stand",0.5f);
 		yield return new WaitForSeconds(1);
+		if(nowAni!="Intro2") yield break;
 		objMiku.animation.CrossFade (nowAni,1);
 		objMiku.animation [nowAni].speed = 1;	
 	}
@@ -123,6 +124,7 @@ public class code_animat : MonoBehaviour
 		objMiku.animation ["Stand"].speed = 1;
 		objMiku.animation.CrossFade ("Stand",0.5f);
 		yield return new WaitForSeconds(1);
+		if(nowAni!="Win") yield break;
 		objMiku.animation.CrossFade (nowAni,1);
 		objMiku.animation [nowAni].speed = 1;
 	}
@@ -137,6 +139,7 @@ public class code_animat : MonoBehaviour
 	objMiku.animation ["Stand"].speed = 1;
 	objMiku.animation.CrossFade ("Stand",0.5f);
 	yield return new WaitForSeconds(1);
+	if(nowAni!="Dance") yield break;
 	objMiku.animation.CrossFade (nowAni,1);
 	objMiku.animation [nowAni].speed = 1;
 	

@@ -20,8 +20,8 @@ public class code_loop : MonoBehaviour {
 	}
 	
 	void  Update (){
-		// A new coroutine starts every frame; the check flag keeps the pose hold from starting
-		// again while one waits.
+		// A new coroutine starts every frame; the check flag keeps the pose hold and the dance
+		// restart from starting again while one waits.
 		StartCoroutine(checkLoop());
 	
 	}
@@ -35,20 +35,22 @@ public class code_loop : MonoBehaviour {
 		if(!(objMiku.animation.isPlaying) && !(check) && code_animat.nowAni!="Stand"  &&  code_animat.nowAni!="Dance"){
 			timeLoop();
 			check = true;
+			string pose = code_animat.nowAni;
 			objMiku.animation [code_animat.nowAni].normalizedTime=timeStart;
 			objMiku.animation.CrossFade (code_animat.nowAni,timeFade);
 			objMiku.animation [code_animat.nowAni].speed = -0.3f;
 			yield return new WaitForSeconds(timePose);
-			objMiku.animation [code_animat.nowAni].speed = timeFade;
+			objMiku.animation [pose].speed = timeFade;
 			check = false;
 		}
 		// Near the end of the dance, it blends to "Stand" for one second and then restarts the
 		// dance and music.
-		if(objMiku.animation.isPlaying && code_animat.nowAni=="Dance"  &&  objMiku.animation [code_animat.nowAni].normalizedTime>0.95f){
-			code_animat.nowAni = "Stand";
-			objMiku.animation.CrossFade (code_animat.nowAni,0.5f);
+		if(objMiku.animation.isPlaying && !(check) && code_animat.nowAni=="Dance"  &&  objMiku.animation [code_animat.nowAni].normalizedTime>0.95f){
+			check = true;
+			objMiku.animation.CrossFade ("Stand",0.5f);
 			yield return new WaitForSeconds(1);
-			code_animat.nowAni = "Dance";
+			check = false;
+			if(code_animat.nowAni!="Dance") yield break;
 			objMiku.animation.CrossFade (code_animat.nowAni,0.5f);
 			objMiku.animation [code_animat.nowAni].speed = 1;
 			musicPlay.audio.Play();

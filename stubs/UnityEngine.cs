@@ -1,5 +1,5 @@
-// A stand-in for the parts of the Unity engine that src/ calls, not Unity: it runs messages, coroutines,
-// clip times and clicks frame by frame, and draws nothing, plays no sound and blends no clips.
+// A stand-in for the parts of the Unity engine that src/ calls: it runs messages, coroutines, clip times
+// and clicks frame by frame, and draws nothing, plays no sound and blends no clips.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -220,11 +220,7 @@ namespace UnityEngine
 		}
 
 		// No renderer draws here, so the screen it reads is black.
-		public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps)
-		{
-			for (int y = 0; y < source.height; y++)
-				Array.Clear(pixels, ((destY + y) * width + destX) * 3, (int)source.width * 3);
-		}
+		public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) { }
 
 		public void Apply() { }
 

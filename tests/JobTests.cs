@@ -3,7 +3,6 @@ using UnityEngine;
 using Xunit;
 using static Program;
 
-// Drives the example's scene by clicks at the buttons' places (800 x 480 screen) and by frames.
 public class JobTests
 {
 	static JobTests()
@@ -26,6 +25,9 @@ public class JobTests
 		Do("click 750 100");
 		Do("wait 1.1");
 		Assert.Matches("^Stand time [.0-9]+ speed 1 playing True music \\w+ False$", Do("click 750 40"));
+		Do("click 750 100");
+		Do("click 750 40");
+		Assert.EndsWith("False", Do("wait 1.1"));
 	}
 
 	[Fact]
@@ -44,6 +46,10 @@ public class JobTests
 	{
 		Do("click 750 " + y);
 		Assert.Matches("^" + pose + " time 0.0[1-9] speed 1 playing True", Do("wait 1.1"));
+		Do("click 750 " + y);
+		Do("wait 0.5");
+		Do("click 750 100");
+		Assert.StartsWith("Dance time 0.00", Do("wait 0.6"));
 	}
 
 	[Fact]
@@ -62,6 +68,9 @@ public class JobTests
 		Do("wait 1.1");
 		Assert.Matches("^Intro1 time 0.9[0-9] speed -0.3 playing True", Do("wait 2.1"));
 		Assert.Matches("^Intro1 time 0.9[0-9] speed 0.3 playing True", Do("wait 0.5"));
+		Do("wait 0.6");
+		Do("click 750 40");
+		Assert.Matches(" speed 1 ", Do("wait 0.5"));
 	}
 
 	[Fact]
@@ -71,8 +80,11 @@ public class JobTests
 		Do("wait 10.7");
 		// Stopped, so that the loop must start it again.
 		musicPlay.audio.Stop();
-		Assert.Matches("^Stand .* playing True music \\w+ False$", Do("wait 0.1"));
+		Assert.Matches("^Dance time 0.00 .* playing True music \\w+ False$", Do("wait 0.1"));
 		Assert.Matches("^Dance time 0.0[0-9] speed 1 playing True music \\w+ True$", Do("wait 1"));
+		Do("wait 9.5");
+		Do("click 750 40");
+		Assert.EndsWith("False", Do("wait 1"));
 	}
 
 	[Fact]
