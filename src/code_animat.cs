@@ -37,8 +37,8 @@ public class code_animat : MonoBehaviour
 	
 		GUI.skin = butSkin;
 
-		int butSize_x=40;
-		int butSize_y=90;
+		int butSize_y=40;
+		int butSize_x=90;
 		int sizeY=20;
 		int sizeX=10;
 		
@@ -47,8 +47,8 @@ public class code_animat : MonoBehaviour
 		if(Screen.dpi!=0){
 		// Sizes scale with physical inches, e.g. at 160 dpi a button is 64 by 32 with 8 pixel
 		// margins.
-		butSize_y=(int)(0.4f*Screen.dpi);
-		butSize_x=(int)(0.2f*Screen.dpi);
+		butSize_x=(int)(0.4f*Screen.dpi);
+		butSize_y=(int)(0.2f*Screen.dpi);
 		sizeY=(int)(0.05f*Screen.dpi);
 		sizeX=(int)(0.05f*Screen.dpi);
 		}
@@ -56,21 +56,21 @@ public class code_animat : MonoBehaviour
 
 
 		
-		// Buttons stack down the right edge; row n sits at sizeY+(sizeY+butSize_x)*n.
-		if(GUI.Button(new Rect ((Screen.width-butSize_y-sizeX), (sizeY+(sizeY+butSize_x)*0), butSize_y, butSize_x),"",style_stand)){
+		// Buttons stack down the right edge; row n sits at sizeY+(sizeY+butSize_y)*n.
+		if(GUI.Button(new Rect ((Screen.width-butSize_x-sizeX), (sizeY+(sizeY+butSize_y)*0), butSize_x, butSize_y),"",style_stand)){
 			idle();}
 		
-		if(GUI.Button(new Rect ((Screen.width-butSize_y-sizeX), (sizeY+(sizeY+butSize_x)*1), butSize_y, butSize_x),"",style_dance)){
+		if(GUI.Button(new Rect ((Screen.width-butSize_x-sizeX), (sizeY+(sizeY+butSize_y)*1), butSize_x, butSize_y),"",style_dance)){
 			// Each click starts a new coroutine; a pending one stops if another button is clicked first.
 			StartCoroutine(dance());}
 
-		if(GUI.Button(new Rect ((Screen.width-butSize_y-sizeX), (sizeY+(sizeY+butSize_x)*2), butSize_y, butSize_x),"",style_pose1)){
+		if(GUI.Button(new Rect ((Screen.width-butSize_x-sizeX), (sizeY+(sizeY+butSize_y)*2), butSize_x, butSize_y),"",style_pose1)){
 			StartCoroutine(pose1());}
 			
-		if(GUI.Button(new Rect ((Screen.width-butSize_y-sizeX), (sizeY+(sizeY+butSize_x)*3), butSize_y, butSize_x),"",style_pose2)){
+		if(GUI.Button(new Rect ((Screen.width-butSize_x-sizeX), (sizeY+(sizeY+butSize_y)*3), butSize_x, butSize_y),"",style_pose2)){
 			StartCoroutine(pose2());}
 			
-		if(GUI.Button(new Rect ((Screen.width-butSize_y-sizeX), (sizeY+(sizeY+butSize_x)*4), butSize_y, butSize_x),"",style_pose3)){
+		if(GUI.Button(new Rect ((Screen.width-butSize_x-sizeX), (sizeY+(sizeY+butSize_y)*4), butSize_x, butSize_y),"",style_pose3)){
 			StartCoroutine(pose3());}
 
 
